@@ -163,7 +163,7 @@ public class AdsManager : MonoBehaviour {
 	public void HandleRewardBasedVideoFailedToLoad(object sender, EventArgs args) {
 		Debug.Log("Failed To Load!");
 		// This uses whatever callback the latest ShowVideoAd stored, and does nothing before the
-		// first one.
+		// first one or after one that showed a video.
 		if (rewardFailedAction != null) {
 			rewardFailedAction.Invoke();
 		}
@@ -248,6 +248,7 @@ public class AdsManager : MonoBehaviour {
 			rewardFailedAction = failedCallback;
 			if (rewardBasedVideo.IsLoaded()) {
 				rewardBasedVideo.Show();
+				rewardFailedAction = null;
 				// The next video starts loading right after Show, so a later call can play again.
 				CreateRewardedVideoAds();
 			}

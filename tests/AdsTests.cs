@@ -68,6 +68,8 @@ public class AdsTests {
 		int failures = 0;
 		ads.videoAdUnitId = "";
 		ads.ShowVideoAd(null, () => failures++);
+		ads.ShowVideoAd(null, () => failures++);
+		ads.CreateRewardedVideoAds();
 		Assert.Equal(1, failures);
 		Assert.False(ads.IsVideoAvailable());
 	}
