@@ -22,7 +22,6 @@ public class AudioBG : MonoBehaviour {
 		gameObject.GetComponent<AudioSource>().Stop();
 	}
 	public bool IsAudioPlaying() {
-		bool status = gameObject.GetComponent<AudioSource>().isPlaying;
-		return status;
+		return gameObject.GetComponent<AudioSource>().isPlaying;
 	}
 }
