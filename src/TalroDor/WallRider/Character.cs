@@ -33,8 +33,8 @@ namespace TalroDor.WallRider {
 			// Frame rate and physics step are both 1/60 s. Delta time is capped at five frames
 			// (1/12 s).
 			Application.targetFrameRate = 60;
-			Time.fixedDeltaTime = 0.016666668f;
-			Time.maximumDeltaTime = 0.083333336f;
+			Time.fixedDeltaTime = 1f / 60;
+			Time.maximumDeltaTime = 1f / 12;
 		}
 
 		private void Start() {
