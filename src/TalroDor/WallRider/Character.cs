@@ -111,7 +111,7 @@ namespace TalroDor.WallRider {
 
 		private bool IsOnGround() {
 			hitGround = Physics2D.Raycast(transform.position, -Vector2.up, raycastGroundDistance);
-			if (hitGround.collider != null && hitGround.collider.CompareTag("Ground")) {
+			if (hitGround.collider != null && hitGround.collider.CompareTag(Consts.TAG_GROUND)) {
 				return true;
 			}
 			return false;
@@ -119,22 +119,22 @@ namespace TalroDor.WallRider {
 
 		private bool IsHittingWall() {
 			hitWall = Physics2D.Raycast(transform.position, direction, raycastWallDistance);
-			if (hitWall.collider != null && hitWall.collider.CompareTag("Wall")) {
+			if (hitWall.collider != null && hitWall.collider.CompareTag(Consts.TAG_WALL)) {
 				return true;
 			}
 			return false;
 		}
 
 		private void OnTriggerEnter2D(Collider2D other) {
-			if (other.CompareTag("Succeed")) {
+			if (other.CompareTag(Consts.TAG_SUCCEED)) {
 				GameManager.instance.OnSucceed();
                 // This destroys the collider component, not the GameObject, so the trigger cannot
                 // fire twice.
                 Destroy(other);
-            } else if (other.CompareTag("TriggerSpawner")) {
+            } else if (other.CompareTag(Consts.TAG_TRIGGERSPAWNER)) {
                 GameManager.instance.AddPattern();
                 Destroy(other);
-            } else if (other.CompareTag("Spike")) {
+            } else if (other.CompareTag(Consts.TAG_SPIKE)) {
 				GameManager.instance.OnFail(other.gameObject);
 			}
 		}

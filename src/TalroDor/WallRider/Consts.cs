@@ -5,7 +5,7 @@ namespace TalroDor.WallRider {
     public class Consts : MonoBehaviour{
 
         /// <summary>
-        /// Character compares these tags as literals, so renaming one here changes nothing there.
+        /// Each must match a tag defined in the Unity editor.
         /// </summary>
         public const string TAG_GROUND = "Ground";
         public const string TAG_WALL = "Wall";
