@@ -1,4 +1,3 @@
-using TalroDor.WallRider;
 using UnityEngine;
 
 namespace TalroDor.WallRider{ 
